@@ -32,6 +32,7 @@ public class FinalBoss : Enemy
     // Start is called before the first frame update
     public override void Start()
     {
+        base.Start();
         animator = GetComponent<Animator>();
         CurrentHealth = MaxHealth;
         phase = 1;

@@ -30,7 +30,7 @@ public  class GunScript : MonoBehaviour
     public Bullet BulletInstance;
     public Text AmmoSupplies;
     /// <summary>
-    /// Every gun waits this long on reload, whatever gunScr.reloadTime holds.
+    /// How long a reload waits, read from gunScr.reloadTime in Start.
     /// </summary>
     private float reloadTime = 0.7f;
     private float fireRate;
@@ -53,6 +53,7 @@ public  class GunScript : MonoBehaviour
     {
         aimControl = GetComponentInParent<AimControl>();
         fireRate = gunScr.fireRate;
+        reloadTime = gunScr.reloadTime;
         AmmoSupplies.text = data.Ammo + "/" + data.AmmoSupplies;
         setImage();
     }
