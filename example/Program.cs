@@ -18,34 +18,42 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var buttons = new List<string>();
-            var axes = new Dictionary<string, float>();
-            int frames = 1;
-            foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] pair = word.Split('=');
-                if (pair.Length == 1)
-                {
-                    buttons.Add(word);
-                }
-                else if (pair[0] == "frames")
-                {
-                    frames = int.Parse(pair[1]);
-                }
-                else if (pair[0] == "mouse")
-                {
-                    string[] xy = pair[1].Split(',');
-                    Input.mousePosition = new Vector3(Number(xy[0]), Number(xy[1]), 0);
-                }
-                else
-                {
-                    axes[pair[0]] = Number(pair[1]);
-                }
-            }
-            Input.Hold(buttons, axes);
-            Level.Run(frames);
+            Level.Run(Hold(line));
             Show();
         }
+    }
+
+    /// <summary>
+    /// Holds what the line names from the next frame on, and gives its number of frames.
+    /// </summary>
+    public static int Hold(string line)
+    {
+        var buttons = new List<string>();
+        var axes = new Dictionary<string, float>();
+        int frames = 1;
+        foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] pair = word.Split('=');
+            if (pair.Length == 1)
+            {
+                buttons.Add(word);
+            }
+            else if (pair[0] == "frames")
+            {
+                frames = int.Parse(pair[1]);
+            }
+            else if (pair[0] == "mouse")
+            {
+                string[] xy = pair[1].Split(',');
+                Input.mousePosition = new Vector3(Number(xy[0]), Number(xy[1]), 0);
+            }
+            else
+            {
+                axes[pair[0]] = Number(pair[1]);
+            }
+        }
+        Input.Hold(buttons, axes);
+        return frames;
     }
 
     private static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
