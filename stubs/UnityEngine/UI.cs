@@ -25,7 +25,7 @@ namespace UnityEngine.UI
         private IEnumerator Fade(float target, float duration, bool ignoreTimeScale)
         {
             float start = alpha;
-            for (float t = 0; t < duration; t += ignoreTimeScale ? 0.02f : Time.deltaTime)
+            for (float t = 0; t < duration; t += ignoreTimeScale ? (float)Time.step : Time.deltaTime)
             {
                 alpha = start + (target - start) * t / duration;
                 yield return null;
