@@ -13,7 +13,7 @@ public abstract class Bullet : MonoBehaviour
     
     public virtual void Start()
     {
-        Physics.IgnoreLayerCollision(8,9);
+        Physics2D.IgnoreLayerCollision(8,9);
     }
 
     public virtual void Update()

@@ -126,5 +126,10 @@ public class GunTests : LevelTest
         Assert.Equal(1, Count("Bullet(Clone)"));
         Play("frames=2");
         Assert.Equal(0, Count("Bullet(Clone)"));
+
+        // The player dashing after its own bullet passes through it.
+        Play("Vertical=1 Dash=1");
+        Play("Vertical=1 Fire frames=10");
+        Assert.Equal(1, Count("Bullet(Clone)"));
     }
 }

@@ -1,6 +1,7 @@
 // A plain stand-in of the Unity engine, written from the calls of this project's scripts: the
 // components, assets and services that they use. Renderers, animators and particles draw nothing.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -54,14 +55,20 @@ namespace UnityEngine
         public static bool visible { get; set; } = true;
     }
 
-    public static class Physics
+    /// <summary>
+    /// Colliders on two layers whose collision is ignored never touch.
+    /// </summary>
+    public static class Physics2D
     {
-        /// <summary>
-        /// 3D layers: nothing to do for 2D triggers.
-        /// </summary>
+        private static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
+            ignored.Add((layer1, layer2));
+            ignored.Add((layer2, layer1));
         }
+
+        internal static bool Ignored(Collider2D a, Collider2D b) => ignored.Contains((a.gameObject.layer, b.gameObject.layer));
     }
 
     /// <summary>

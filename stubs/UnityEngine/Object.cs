@@ -90,6 +90,7 @@ namespace UnityEngine
         internal bool destroyed;
 
         public string tag = "Untagged";
+        public int layer;
         public Transform transform { get; }
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
