@@ -60,13 +60,14 @@ public  class GunScript : MonoBehaviour
 
     /// <summary>
     /// On the first enable this runs before Start, so the HUD image is looked up here if it is
-    /// still unset.
+    /// still unset. A reload cut short when the gun was put away is dropped.
     /// </summary>
     private void OnEnable() {
         if(gunUISprite == null)
         {
             setImage();
         }
+        currentlyReloading = false;
         UpdateMagazineCapacity();
         gunUISprite.sprite = gunScr.HUDIcon;
     }

@@ -69,6 +69,14 @@ public class GunTests : LevelTest
         Play("");
         Play("Reload frames=90");
         Assert.Equal("5/0", Ammo.text);
+
+        // A reload cut short by putting the gun away leaves it ready to fire again.
+        data.AmmoSupplies = 3;
+        Play("");
+        Play("Reload");
+        SwitchGuns(6);
+        Play("Fire");
+        Assert.Equal("4/3", Ammo.text);
     }
 
     [Fact]
