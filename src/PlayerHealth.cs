@@ -51,14 +51,12 @@ public class PlayerHealth : MonoBehaviour
         }
     }
     /// <summary>
-    /// Position depends only on currentHealth and MaxHealth, not on the parameter. For example, 30
-    /// of 100 gives (0.3 - 1) × 362 = -253.4.
+    /// Position depends only on currentHealth and MaxHealth plus AditionalHealth, not on the
+    /// parameter. For example, 30 of 100 gives (0.3 - 1) × 362 = -253.4.
     /// </summary>
     private void UpdateHealthBar(float health)
     {
-        // AditionalHealth is not in the divisor, so health of 120 with MaxHealth 100 moves the bar
-        // to +72.4.
-        float formula = (data.currentHealth / data.MaxHealth) - 1;
+        float formula = (data.currentHealth / (data.MaxHealth + data.AditionalHealth)) - 1;
         
         HealthBar.transform.localPosition = new Vector3(_healthBarEmpty * formula, 0, 0); 
     }

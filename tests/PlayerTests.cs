@@ -87,7 +87,7 @@ public class PlayerTests : LevelTest
         health.IncreaseMaxHealth(20);
         Play("");
         Assert.Equal(120, PlayerData.currentHealth);
-        Assert.Equal(72.4f, Find<RectTransform>("/HUD/HealthBar").localPosition.x, 2);
+        Assert.Equal(0, Find<RectTransform>("/HUD/HealthBar").localPosition.x, 2);
     }
 
     [Fact]
