@@ -125,6 +125,8 @@ public class SmallSlime : Enemy
 		string collidedTag = collision.gameObject.tag;
 		if (collidedTag == "Player")
 		{
+			// A new contact cancels the timer that the last one started.
+			StopCoroutine("BackUpTimer");
 			_collided = true;
 		}
 		else if (collidedTag == "PlayerBullet")

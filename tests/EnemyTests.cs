@@ -54,6 +54,18 @@ public class EnemyTests : LevelTest
     }
 
     [Fact]
+    public void SlimeHurtsAPlayerWhoStepsOutAndBackInBeforeItsBackUpEnds()
+    {
+        GameObject.Find("Slime").transform.position = new Vector3(0.8f, 0, 0);
+        Play("frames=10");
+        Play("Horizontal=-1 frames=4");
+        Play("frames=20");
+        Play("Horizontal=1 frames=4");
+        Play("frames=50");
+        Assert.Equal(90, PlayerData.currentHealth);
+    }
+
+    [Fact]
     public void BossBulletsHurtThePlayerAndPassThroughEnemies()
     {
         SmallSlime slime = Find<SmallSlime>("Slime");
