@@ -37,11 +37,11 @@ public class FinalBoss : Enemy
         CurrentHealth = MaxHealth;
         phase = 1;
 
-        // Falls back to 500 health when MaxHealth was left at zero or below, but MaxHealth itself
-        // stays unchanged for the phase ratios.
+        // Falls back to 500 health when MaxHealth was left at zero or below, for the phase ratios
+        // too.
         if (CurrentHealth <= 0)
         {
-            CurrentHealth = 500;
+            CurrentHealth = MaxHealth = 500;
         }
     }
 
@@ -174,12 +174,11 @@ public class FinalBoss : Enemy
 
             float healthPercentage = CurrentHealth;
 
-            // Ratios exactly 0.75 or 0.25 match no branch, so the phase stays as it was.
             if (CurrentHealth / MaxHealth > 0.75f)
             {
                 phase = 1;
             }
-            else if (CurrentHealth / MaxHealth < 0.75f && CurrentHealth / MaxHealth > 0.25f)
+            else if (CurrentHealth / MaxHealth <= 0.75f && CurrentHealth / MaxHealth > 0.25f)
             {
                 phase = 2;
                 // Entering or staying in phase 2 teleports the boss to pos on every hit that lands
@@ -188,13 +187,13 @@ public class FinalBoss : Enemy
 
                 _minDist = 40;
             }
-            else if (CurrentHealth / MaxHealth < 0.25f && CurrentHealth / MaxHealth > 0.0f)
+            else if (CurrentHealth / MaxHealth <= 0.25f && CurrentHealth / MaxHealth > 0.0f)
             {
-                phase = 3;
+                // Only the hit that begins phase 3 toggles the spikes.
+                if (phase != 3)
+                    toggleSpikes();
 
-                // Every hit below 25% toggles the spikes again, so they flip on and off with
-                // alternate hits.
-                toggleSpikes();
+                phase = 3;
             }
             else if (CurrentHealth <= 0)
             {

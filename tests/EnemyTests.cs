@@ -48,7 +48,10 @@ public class EnemyTests : LevelTest
         boss.SendMessage("TakeDamage", 50f);
         Assert.Equal(1, spikes);
         Play("");
-        boss.SendMessage("TakeDamage", 20f);
+        boss.SendMessage("TakeDamage", 10f);
+        Assert.Equal(1, spikes);
+        Play("");
+        boss.SendMessage("TakeDamage", 10f);
         Play("");
         Assert.Null(GameObject.Find("Boss"));
     }
