@@ -5,8 +5,8 @@ public static class Extensions
 {
     
 /// <summary>
-/// Returns the value's [Description] text, or its name when there is none. A value with no single
-/// named field, such as combined flags, finds no member, and the chain throws before the fallback.
+/// Returns the value's [Description] text, or its name when there is none, as for a value with no
+/// single named field, such as combined flags.
 /// </summary>
 public static string GetDescription(this System.Enum e)
     {
@@ -14,7 +14,7 @@ public static string GetDescription(this System.Enum e)
             .GetTypeInfo()
             .GetMember(e.ToString())
             .FirstOrDefault(member => member.MemberType == System.Reflection.MemberTypes.Field)
-            .GetCustomAttributes(typeof(DescriptionAttribute), false)
+            ?.GetCustomAttributes(typeof(DescriptionAttribute), false)
             .SingleOrDefault()
             as DescriptionAttribute)
             ?.Description

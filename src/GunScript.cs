@@ -131,10 +131,9 @@ public  class GunScript : MonoBehaviour
                 {
                     float RandomRotation = 0;
                     // Extra pellets spread 5 to 15 degrees to either side, and none lands within 5
-                    // degrees of the centre. For example, 0.7 gives AngleCool - 7 and 1.3 gives
-                    // AngleCool + 13.
+                    // degrees of the centre. For example, 0.7 gives AngleCool - 7 or AngleCool + 7.
                     float aimOffset = Random.Range(0.5f, 1.5f);
-                    if (aimOffset < 1)
+                    if (Random.Range(0, 2) == 0)
                     {
                         RandomRotation = aimControl.AngleCool - (10*aimOffset) - shootFixRotation;
                     }
