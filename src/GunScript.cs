@@ -124,22 +124,22 @@ public  class GunScript : MonoBehaviour
                 {
                     // nextFire is set once per shot, not once per pellet.
                     nextFire = Time.time + fireRate; // count down how often a gunshot can be fired in seconds
-                    float ZRotation = aimControl.AngleCool - shootFixRotation;
+                    float ZRotation = aimControl.AimAngle - shootFixRotation;
                     FireGun(ZRotation);
                 }
                 else
                 {
                     float RandomRotation = 0;
                     // Extra pellets spread 5 to 15 degrees to either side, and none lands within 5
-                    // degrees of the centre. For example, 0.7 gives AngleCool - 7 or AngleCool + 7.
+                    // degrees of the centre. For example, 0.7 gives AimAngle - 7 or AimAngle + 7.
                     float aimOffset = Random.Range(0.5f, 1.5f);
                     if (Random.Range(0, 2) == 0)
                     {
-                        RandomRotation = aimControl.AngleCool - (10*aimOffset) - shootFixRotation;
+                        RandomRotation = aimControl.AimAngle - (10*aimOffset) - shootFixRotation;
                     }
                     else
                     {
-                        RandomRotation = aimControl.AngleCool + (10*aimOffset) - shootFixRotation;
+                        RandomRotation = aimControl.AimAngle + (10*aimOffset) - shootFixRotation;
                     }
                     FireGun(RandomRotation);
                 }

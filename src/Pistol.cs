@@ -15,7 +15,7 @@ public class Pistol : MonoBehaviour
     private float reloadTime = 0.6f;
     private float nextFire;
     /// <summary>
-    /// Subtracting 90 from AngleCool makes the bullet's local up, its travel direction, match the
+    /// Subtracting 90 from AimAngle makes the bullet's local up, its travel direction, match the
     /// aim.
     /// </summary>
     private int shootFixRotation = 90;
@@ -51,7 +51,7 @@ public class Pistol : MonoBehaviour
             {
                 nextFire = Time.time + fireRate;
                 
-                float ZRotation = aimControl.AngleCool - shootFixRotation;
+                float ZRotation = aimControl.AimAngle - shootFixRotation;
                 FireGun(ZRotation);
                 data.DeagleAmmo -= 1;
                 UpdateMagazineCapacity();

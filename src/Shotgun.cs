@@ -48,10 +48,10 @@ public class Shotgun : MonoBehaviour
                 {
                     float ZRotation = 0;
                     // The spread scales the aim angle instead of adding degrees, so its width
-                    // depends on direction. At AngleCool 100, pellets go between 80 and 120 before
-                    // the -90. At AngleCool 0, all of them go straight.
+                    // depends on direction. At AimAngle 100, pellets go between 80 and 120 before
+                    // the -90. At AimAngle 0, all of them go straight.
                     float aimOffset = Random.Range(0.8f, 1.2f);
-                    ZRotation = (aimControl.AngleCool * aimOffset) - shootFixRotation;
+                    ZRotation = (aimControl.AimAngle * aimOffset) - shootFixRotation;
                     
                     
                     FireGun(ZRotation);

@@ -40,7 +40,7 @@ public class Uzi : MonoBehaviour
         {
             nextFire = Time.time + fireRate;
             
-            float ZRotation = aimControl.AngleCool - shootFixRotation;
+            float ZRotation = aimControl.AimAngle - shootFixRotation;
             FireGun(ZRotation);
             data.UziAmmo -= 1;
             UpdateMagazineCapacity();

@@ -48,7 +48,7 @@ public class PlayerTests : LevelTest
         Vector3 crosshair = GameObject.Find("Crosshair").transform.position;
         Assert.Equal(-5, crosshair.x, 3);
         Assert.Equal(3, crosshair.y, 3);
-        Assert.Equal(Mathf.Atan2(3, -5) * Mathf.Rad2Deg, Find<AimControl>("Gun").AngleCool, 2);
+        Assert.Equal(Mathf.Atan2(3, -5) * Mathf.Rad2Deg, Find<AimControl>("Gun").AimAngle, 2);
         Assert.True(Find<SpriteRenderer>("Sprite").flipY);
 
         // The bullet flies toward the crosshair.
@@ -58,7 +58,7 @@ public class PlayerTests : LevelTest
         Assert.Equal(Mathf.Atan2(3, -5), Mathf.Atan2(flight.y, flight.x), 3);
 
         Play("mouse=700,300");
-        Assert.Equal(0, Find<AimControl>("Gun").AngleCool, 3);
+        Assert.Equal(0, Find<AimControl>("Gun").AimAngle, 3);
         Assert.False(Find<SpriteRenderer>("Sprite").flipY);
     }
 
