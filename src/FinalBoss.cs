@@ -172,8 +172,6 @@ public class FinalBoss : Enemy
                 CurrentHealth -= damage;
             }
 
-            float healthPercentage = CurrentHealth;
-
             if (CurrentHealth / MaxHealth > 0.75f)
             {
                 phase = 1;
